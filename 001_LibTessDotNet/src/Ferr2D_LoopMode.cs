@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum Ferr2D_LoopMode
+{
+	Stop, Loop, Next
+}

@@ -1,0 +1,4 @@
+public enum Ferr_JSONType
+{
+	String, Number, Object, Array, Bool,
+}

@@ -1,0 +1,8 @@
+namespace LibTessDotNet
+{
+    public struct ContourVertex
+    {
+        public Vec3 Position;
+        public object Data;
+    }
+}

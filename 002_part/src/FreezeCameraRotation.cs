@@ -1,0 +1,15 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FreezeCameraRotation : MonoBehaviour
+{
+	public virtual void Update()
+	{
+		transform.rotation = Quaternion.identity;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

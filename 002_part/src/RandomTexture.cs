@@ -1,0 +1,52 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class RandomTexture : MonoBehaviour
+{
+	public Texture2D[] textures;
+
+	public UnityScript.Lang.Array tmpRenrerers = new UnityScript.Lang.Array();
+
+	public virtual void Start()
+	{
+		if (textures.Length > 0)
+		{
+			GetRenders(transform);
+			int num = UnityEngine.Random.Range(0, textures.Length);
+			for (int i = 0; i < tmpRenrerers.length; i++)
+			{
+				SkinnedMeshRenderer skinnedMeshRenderer = tmpRenrerers[i] as SkinnedMeshRenderer;
+				skinnedMeshRenderer.material.SetTexture("_MainTex", textures[num]);
+			}
+		}
+	}
+
+	public virtual void GetRenders(Transform Target)
+	{
+		SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)Target.GetComponent(typeof(SkinnedMeshRenderer));
+		if ((bool)skinnedMeshRenderer)
+		{
+			tmpRenrerers.Add(skinnedMeshRenderer);
+		}
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(Target);
+		while (enumerator.MoveNext())
+		{
+			object current = enumerator.Current;
+			if (!(current is Transform))
+			{
+				current = RuntimeServices.Coerce(current, typeof(Transform));
+			}
+			Transform target = (Transform)current;
+			GetRenders(target);
+			UnityRuntimeServices.Update(enumerator, target);
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
