@@ -314,7 +314,7 @@ public class cProfileManager
 	
 	public cProfileManager()
 	{
-		m_filename = Application.persistentDataPath + "profiles.xml";
+		m_filename = Application.persistentDataPath + "/profiles.xml";
 		load();
 	}
 	

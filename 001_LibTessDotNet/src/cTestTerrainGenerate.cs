@@ -166,10 +166,10 @@ public class cTestTerrainGenerate : MonoBehaviour {
 		List<Vector2> raw = m_terrain.Path.GetVertsRaw ();
 		raw[1] = vertex[0];
 		raw[2] = vertex[vertex.Length-1];
-		Vector2 v = new Vector2 (raw [1].x, minY - 10);
-		raw[0] = v;
-		v = new Vector2 (raw [2].x, minY - 10);
-		raw [3] = v;
+		Vector2 corner = new Vector2 (raw [1].x, minY - 10);
+		raw[0] = corner;
+		corner = new Vector2 (raw [2].x, minY - 10);
+		raw [3] = corner;
 		m_terrain.Path.pathVerts = raw;
 
 		for (int i=1; i<vertex.Length-1; i++) {

@@ -1,0 +1,25 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The game keeps static state: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A host on a fresh data folder, as the example runs it.</summary>
+public static class Play
+{
+	public static Host Start(string scene = null)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
+		Host host = new Host(dir);
+		cBikeGlobal.m_isGenerateLevel = false;
+		cBikeGlobal.m_curMenu = 0;
+		if (scene != null) host.Load(scene);
+		return host;
+	}
+
+	public static T Field<T>(object target, string name)
+	{
+		return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
+	}
+}
