@@ -55,7 +55,7 @@ public class Host
 			case "release": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), arg), false); Engine.Frame(FrameTime); break;
 			case "show": Console.Write(Show()); Engine.DrawGizmos(); break;
 			case "quit": m_quit = true; break;
-			default: Send(words[0], arg); Engine.Frame(FrameTime); break;
+			default: Engine.Frame(FrameTime); Send(words[0], arg); Engine.Frame(FrameTime); break;
 		}
 	}
 

@@ -12,6 +12,8 @@ public static partial class Scenes
 		switch (scene)
 		{
 			case "Logo": return Logo();
+			case "Menu": return Menu();
+			case "GenerateLevel": return GenerateLevel();
 			default: return null;
 		}
 	}

@@ -8,15 +8,22 @@ using Xunit;
 /// <summary>A host on a fresh data folder, as the example runs it.</summary>
 public static class Play
 {
+	public static StringWriter log;
+
 	public static Host Start(string scene = null)
 	{
+		log = new StringWriter();
+		System.Console.SetOut(log);
 		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
 		Host host = new Host(dir);
+		foreach (KeyCode key in System.Enum.GetValues(typeof(KeyCode))) Input.SetKey(key, false);
 		cBikeGlobal.m_isGenerateLevel = false;
 		cBikeGlobal.m_curMenu = 0;
 		if (scene != null) host.Load(scene);
 		return host;
 	}
+
+	public static bool Active(string path) { return GameObject.Find(path) != null; }
 
 	public static T Field<T>(object target, string name)
 	{

@@ -228,6 +228,7 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 
 			/** ПРЕПЯТСТВИЯ **/
 			generateObstacles(path1, m_slopesObstacles, m_middleObstacles, m_singleObstacles, curDiff);
+			generatePhysicsObjects(path1, m_physicsObjects, curDiff);
 			/** ПРЕПЯТСТВИЯ **/
 
 		}else{ //LOAD LEVEL!

@@ -36,7 +36,7 @@ namespace UnityEngine
 			MethodInfo method = findMethod(c.GetType(), name);
 			if (method == null) return;
 			try { method.Invoke(c, method.GetParameters().Length == 1 ? new object[] { arg } : null); }
-			catch (TargetInvocationException e) { throw e.InnerException; }
+			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 		}
 
 		static bool isLive(Component c)

@@ -35,7 +35,7 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{
 				Component from = pair.Key as Component;
-				if (from != null) copyFields(from, (Component)pair.Value, map);
+				if (from != null && !(from is Transform)) copyFields(from, (Component)pair.Value, map);
 			}
 			copy.name = source.name + "(Clone)";
 			return copy;
