@@ -36,28 +36,35 @@ public static partial class Scenes
 		return Add<SpriteRenderer>(name, parent).gameObject;
 	}
 
-	static GameObject Obstacle(string name, float width, float height)
+	static void Obstacle(string name, float width, float height)
 	{
 		GameObject go = Sprite(name);
 		Box(go, width, height).center = new Vector2(width / 2, height / 2);
-		return Prefab("Worlds/" + name, go);
+		Prefab("Worlds/" + name, go);
 	}
 
 	static cDecoration Decoration(string name, float weight)
 	{
-		return new cDecoration { m_prefab = Prefab("Worlds/#Decorations/" + name, Sprite(name)), m_weight = weight, m_angMin = -5, m_angMax = 5, m_scaleMin = 0.8f, m_scaleMax = 1.2f };
+		return new cDecoration { m_prefab = Load("Worlds/#Decorations/" + name), m_weight = weight, m_angMin = -5, m_angMax = 5, m_scaleMin = 0.8f, m_scaleMax = 1.2f };
 	}
 
-	static cObstaclesPack Obstacles(params GameObject[] prefabs)
+	static cObstaclesPack Obstacles(params string[] names)
 	{
 		cObstaclesPack pack = new cObstaclesPack();
-		pack.m_obstacles = new cObstacles[prefabs.Length];
-		for (int i = 0; i < prefabs.Length; i++) pack.m_obstacles[i] = new cObstacles { prefab = prefabs[i], name = prefabs[i].name };
+		pack.m_obstacles = new cObstacles[names.Length];
+		for (int i = 0; i < names.Length; i++) pack.m_obstacles[i] = new cObstacles { prefab = Load("Worlds/" + names[i]), name = names[i] };
 		return pack;
 	}
 
-	static void BikePrefab()
+	static void BikeAssets()
 	{
+		foreach (string name in new string[] { "Bush", "Tree", "Rock", "EyeCandies/Windmill" }) Prefab("Worlds/#Decorations/" + name, Sprite(name.Replace("EyeCandies/", "")));
+		foreach (string name in new string[] { "Tire", "Barrel" }) Prefab("Worlds/" + name, Sprite(name));
+		Obstacle("Log", 2f, 0.5f);
+		Obstacle("Plank", 3f, 0.3f);
+		Obstacle("Board", 2f, 0.3f);
+		Obstacle("Crate", 1f, 0.5f);
+
 		GameObject bike = Obj("Bike");
 		bike.tag = "Player";
 		bike.AddComponent<Rigidbody2D>();
@@ -83,13 +90,10 @@ public static partial class Scenes
 		for (int b = 1; b <= 9; b++)
 			for (int f = 0; f <= 20; f++)
 				Resources.Register("Bikes/b" + b + "/b" + b + "_00" + f.ToString("00"), new Texture2D(64, 64));
-		Prefab("Misc/FX_BloodSmash", Obj("FX_BloodSmash"));
-		Prefab("Misc/FX_Explode", Obj("FX_Explode"));
 	}
 
 	static GameObject GenerateLevel()
 	{
-		BikePrefab();
 		MainCamera();
 		Add<cEffectsList>("Effects");
 		cGameMusic music = Add<cGameMusic>("Music");
@@ -109,15 +113,15 @@ public static partial class Scenes
 		Box(level.m_finish, 1f, 10f, true).center = new Vector2(0, 5f);
 		level.m_finish.AddComponent<cFinishTrigger>();
 		level.m_tintColors = new Color[] { new Color(0.9f, 0.8f, 0.7f), new Color(0.7f, 0.8f, 0.9f) };
-		level.m_eyeCandies = new cEyeCandy[] { new cEyeCandy { m_level = 5, m_prefab = Prefab("Worlds/#Decorations/EyeCandies/Windmill", Sprite("Windmill")) } };
+		level.m_eyeCandies = new cEyeCandy[] { new cEyeCandy { m_level = 5, m_prefab = Load("Worlds/#Decorations/EyeCandies/Windmill") } };
 		level.m_physicsObjects = new cPhysicObjectPack { m_minDist = 30f, m_maxDist = 60f, m_objs = new cPhysicObject[] {
-			new cPhysicObject { m_prefab = Prefab("Worlds/Tire", Sprite("Tire")) },
-			new cPhysicObject { m_prefab = Prefab("Worlds/Barrel", Sprite("Barrel")), m_weight = 2f } } };
+			new cPhysicObject { m_prefab = Load("Worlds/Tire") },
+			new cPhysicObject { m_prefab = Load("Worlds/Barrel"), m_weight = 2f } } };
 		level.m_inFrontDecors = new cDecorationsPack { m_decor = new cDecoration[] { Decoration("Bush", 1f), Decoration("Tree", 3f) }, m_decorMin = 8f, m_decorMax = 15f };
 		level.m_behindDecors = new cDecorationsPack { m_decor = new cDecoration[] { Decoration("Rock", 1f) }, m_decorMin = 10f, m_decorMax = 20f, m_zOrder = -5, m_PosDelta = new Vector3(0, 0, 1) };
-		level.m_slopesObstacles = Obstacles(Obstacle("Log", 2f, 0.5f));
-		level.m_middleObstacles = Obstacles(Obstacle("Plank", 3f, 0.3f), Obstacle("Board", 2f, 0.3f));
-		level.m_singleObstacles = Obstacles(Obstacle("Crate", 1f, 0.5f));
+		level.m_slopesObstacles = Obstacles("Log");
+		level.m_middleObstacles = Obstacles("Plank", "Board");
+		level.m_singleObstacles = Obstacles("Crate");
 
 		GameObject gui = Obj("GUI");
 		level.m_progressBar = Add<UISlider>("Progress", gui);

@@ -68,7 +68,7 @@ public class Host
 			{
 				if (m.Name != method || m.GetParameters().Length != 1) continue;
 				Type type = m.GetParameters()[0].ParameterType;
-				if (type == typeof(GameObject)) value = GameObject.Find(arg);
+				if (type == typeof(GameObject)) value = arg == null ? null : GameObject.Find(arg);
 				else if (type == typeof(bool)) value = bool.Parse(arg);
 			}
 		controller.SendMessage(method, value);

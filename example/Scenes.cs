@@ -7,13 +7,25 @@ using UnityEngine;
 /// </summary>
 public static partial class Scenes
 {
+	static bool m_assets;
+
 	public static GameObject Build(string scene)
 	{
+		if (!m_assets)
+		{
+			// what the project's Resources folder holds, there whichever scene loads first
+			m_assets = true;
+			BikeAssets();
+			TruckAssets();
+		}
 		switch (scene)
 		{
 			case "Logo": return Logo();
 			case "Menu": return Menu();
 			case "GenerateLevel": return GenerateLevel();
+			case "MainMenu": return MainMenu();
+			case "Base": return Base();
+			case "Game": return Game();
 			default: return null;
 		}
 	}
@@ -50,6 +62,11 @@ public static partial class Scenes
 	{
 		Resources.Register(path, go);
 		return go;
+	}
+
+	static GameObject Load(string path)
+	{
+		return (GameObject)Resources.Load(path);
 	}
 
 	static AudioClip[] Clips(string name, int count)

@@ -9,6 +9,14 @@ public class cBonus : MonoBehaviour {
 		if (other.tag == "Player") {
 			// The bonus is hidden on first Player contact, so it fires once.
 			this.transform.gameObject.SetActive(false);
+			// count it by type, in the order of cGame.generateBonuses
+			if (m_bonusType == 0) {
+				cGlobal.m_levelRewards.resourcesCollected++;
+			} else if (m_bonusType == 1) {
+				cGlobal.m_levelRewards.humanResued++;
+			} else if (m_bonusType == 2) {
+				cGlobal.m_levelRewards.zombieKilled++;
+			}
 			GameObject dust = Instantiate(cEffectsList.m_bloodSmashPrefab) as GameObject;
 			Vector3 pos = this.transform.position;
 			pos.z = -2f;

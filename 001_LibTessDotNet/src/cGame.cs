@@ -417,12 +417,12 @@ public class cGame : MonoBehaviour
 			}
 			else if(generationStateIndex == 1)
 			{
-				int rand = Random.Range(0, m_bonusHuman.Length - 1);
+				int rand = Random.Range(0, m_bonusHuman.Length);
 				bonus = Instantiate(m_bonusHuman[rand]) as GameObject;
 			}
 			else
 			{
-				int rand = Random.Range(0, m_bonusZombie.Length - 1);
+				int rand = Random.Range(0, m_bonusZombie.Length);
 				bonus = Instantiate(m_bonusZombie[rand]) as GameObject;
 			}
 			bonus.transform.position = dropPos;
