@@ -104,16 +104,8 @@ public static partial class Scenes
 		GameObject ctrl = Obj("Game");
 		cGame game = ctrl.AddComponent<cGame>();
 		game.m_tileContainer = Obj("Tiles");
-		game.m_car = Obj("Truck", new Vector3(5, 2, 0));
-		game.m_car.tag = "Player";
-		game.m_car.AddComponent<Rigidbody2D>();
-		Box(game.m_car, 3f, 1.2f).center = new Vector2(0, 0.4f);
-		CarController2D car = game.m_car.AddComponent<CarController2D>();
-		car.BackWheel = Add<CarWheel2D>("BackWheel", game.m_car);
-		car.BackWheel.transform.localPosition = new Vector3(-1.2f, -0.3f, 0);
-		car.FrontWheel = Add<CarWheel2D>("FrontWheel", game.m_car);
-		car.FrontWheel.transform.localPosition = new Vector3(1.2f, -0.3f, 0);
-		Sprite("Dead", game.m_car).SetActive(false);
+		game.m_car = Car("Truck", 3f, 1.2f).gameObject;
+		game.m_car.transform.position = new Vector3(5, 2, 0);
 
 		game.m_gameGUIObj = Obj("GUI");
 		game.m_winPause = Obj("Pause", game.m_gameGUIObj);

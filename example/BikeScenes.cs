@@ -31,11 +31,6 @@ public static partial class Scenes
 		return ctrl;
 	}
 
-	static GameObject Sprite(string name, GameObject parent = null)
-	{
-		return Add<SpriteRenderer>(name, parent).gameObject;
-	}
-
 	static void Obstacle(string name, float width, float height)
 	{
 		GameObject go = Sprite(name);
@@ -65,15 +60,8 @@ public static partial class Scenes
 		Obstacle("Board", 2f, 0.3f);
 		Obstacle("Crate", 1f, 0.5f);
 
-		GameObject bike = Obj("Bike");
-		bike.tag = "Player";
-		bike.AddComponent<Rigidbody2D>();
-		Box(bike, 2f, 0.8f).center = new Vector2(0, 0.2f);
-		CarController2D car = bike.AddComponent<CarController2D>();
-		car.BackWheel = Add<CarWheel2D>("BackWheel", bike);
-		car.BackWheel.transform.localPosition = new Vector3(-0.8f, -0.3f, 0);
-		car.FrontWheel = Add<CarWheel2D>("FrontWheel", bike);
-		car.FrontWheel.transform.localPosition = new Vector3(0.8f, -0.3f, 0);
+		CarController2D car = Car("Bike", 2f, 0.8f);
+		GameObject bike = car.gameObject;
 		cBikeDustCtrl dust = bike.AddComponent<cBikeDustCtrl>();
 		dust.m_particleLayerName = "Particles";
 		dust.m_psBackWheel = new ParticleSystem[] { Add<ParticleSystem>("DustBack", car.BackWheel.gameObject) };

@@ -21,6 +21,7 @@ public class Host
 		Engine.isQuitting = false;
 		Time.timeScale = 1f;
 		Engine.sceneBuilder = build;
+		Scenes.RegisterAssets();
 	}
 
 	public bool isOver { get { return m_quit || Engine.isQuitting; } }

@@ -9,15 +9,18 @@ public static partial class Scenes
 {
 	static bool m_assets;
 
+	/// <summary>Registers what the project's Resources folder holds, once, before any scene.</summary>
+	public static void RegisterAssets()
+	{
+		if (m_assets) return;
+		m_assets = true;
+		BikeAssets();
+		TruckAssets();
+		TerrainAssets();
+	}
+
 	public static GameObject Build(string scene)
 	{
-		if (!m_assets)
-		{
-			// what the project's Resources folder holds, there whichever scene loads first
-			m_assets = true;
-			BikeAssets();
-			TruckAssets();
-		}
 		switch (scene)
 		{
 			case "Logo": return Logo();
@@ -26,6 +29,7 @@ public static partial class Scenes
 			case "MainMenu": return MainMenu();
 			case "Base": return Base();
 			case "Game": return Game();
+			case "TestTerrainGenerate": return TestTerrainGenerate();
 			default: return null;
 		}
 	}
@@ -56,6 +60,27 @@ public static partial class Scenes
 		box.size = new Vector2(width, height);
 		box.isTrigger = isTrigger;
 		return box;
+	}
+
+	/// <summary>A car: body tagged Player under a Rigidbody2D, two wheels, a hidden Dead child.</summary>
+	static CarController2D Car(string name, float width, float wheelX)
+	{
+		GameObject body = Obj(name);
+		body.tag = "Player";
+		body.AddComponent<Rigidbody2D>();
+		Box(body, width, 0.8f).center = new Vector2(0, 0.2f);
+		CarController2D car = body.AddComponent<CarController2D>();
+		car.BackWheel = Add<CarWheel2D>("BackWheel", body);
+		car.BackWheel.transform.localPosition = new Vector3(-wheelX, -0.3f, 0);
+		car.FrontWheel = Add<CarWheel2D>("FrontWheel", body);
+		car.FrontWheel.transform.localPosition = new Vector3(wheelX, -0.3f, 0);
+		Sprite("Dead", body).SetActive(false);
+		return car;
+	}
+
+	static GameObject Sprite(string name, GameObject parent = null)
+	{
+		return Add<SpriteRenderer>(name, parent).gameObject;
 	}
 
 	static GameObject Prefab(string path, GameObject go)

@@ -19,6 +19,7 @@ public static class Play
 		foreach (KeyCode key in System.Enum.GetValues(typeof(KeyCode))) Input.SetKey(key, false);
 		cBikeGlobal.m_isGenerateLevel = false;
 		cBikeGlobal.m_curMenu = 0;
+		Engine.Clear();
 		if (scene != null) host.Load(scene);
 		return host;
 	}
