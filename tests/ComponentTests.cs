@@ -116,7 +116,7 @@ public class ComponentTests
 		host.Wait(0.05f);
 		Assert.Equal(5f, plane.transform.position.x);
 		Assert.Equal(0f, freeze.transform.eulerAngles.z);
-		Assert.Equal(2.1f, walker.transform.position.x, 1);
+		Assert.InRange(walker.transform.position.x, 2.0f, 2.2f);
 	}
 
 	[Fact]

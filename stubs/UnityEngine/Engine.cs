@@ -89,6 +89,7 @@ namespace UnityEngine
 			foreach (GameObject go in m_objects) go.m_destroyed = true;
 			m_objects.Clear();
 			m_toDestroy.Clear();
+			m_fixedTime = 0;
 			Physics2D.m_contacts.Clear();
 		}
 
