@@ -258,6 +258,9 @@ public class TruckGameTests
 			Assert.Equal(Mathf.FloorToInt(total * mission.m_resoucePercent), counts[0]);
 			Assert.Equal(Mathf.FloorToInt(total * mission.m_humanPercent), counts[1]);
 			Assert.Equal(total, counts.Sum());
+			string[] kinds = Bonuses().Select(b => b.name).Distinct().ToArray();
+			if (mission == cMissionType.missionResque) Assert.Contains("Human2(Clone)", kinds);
+			Assert.Contains("Zombie2(Clone)", kinds);
 		}
 	}
 

@@ -85,7 +85,6 @@ namespace UnityEngine
 		public Collider2D collider;
 		public Vector2 point;
 		public float distance;
-		public Transform transform { get { return collider ? collider.transform : null; } }
 	}
 
 	public class Collision2D
