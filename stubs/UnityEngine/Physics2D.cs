@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's 2D physics: box and edge colliders, raycasts, trigger and
-// collision messages, and bodies moved by their velocity. No forces, no solver.
+// collision messages, and bodies moved by their velocity. No forces, no solver. As in Unity, two
+// colliders meet only when at least one of them is under a Rigidbody2D, and never under the same one.
 using System.Collections.Generic;
 
 namespace UnityEngine
