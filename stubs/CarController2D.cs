@@ -13,7 +13,9 @@ public class CarWheel2D : MonoBehaviour
 		return hit.collider ? hit.point.y : float.NegativeInfinity;
 	}
 
-	public bool IsGrounded { get { return transform.position.y - m_radius - groundHeight() <= 0.1f; } }
+	public bool IsGrounded { get { return isGroundedAt(groundHeight()); } }
+
+	internal bool isGroundedAt(float ground) { return transform.position.y - m_radius - ground <= 0.1f; }
 }
 
 public class CarController2D : MonoBehaviour
@@ -50,7 +52,7 @@ public class CarController2D : MonoBehaviour
 		float sink = Mathf.Max(back - (BackWheel.transform.position.y - BackWheel.m_radius),
 			front - (FrontWheel.transform.position.y - FrontWheel.m_radius));
 		if (sink > 0) transform.position += new Vector3(0, sink, 0);
-		if (!IsGrounded)
+		if (!BackWheel.isGroundedAt(back) && !FrontWheel.isGroundedAt(front))
 		{
 			body.velocity += new Vector2(0, -m_gravity * Time.fixedDeltaTime);
 			return;
