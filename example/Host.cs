@@ -54,10 +54,18 @@ public class Host
 			case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 			case "hold": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), arg), true); Engine.Frame(FrameTime); break;
 			case "release": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), arg), false); Engine.Frame(FrameTime); break;
+			case "type": TypeText(arg ?? string.Empty); break;
 			case "show": Console.Write(Show()); Engine.DrawGizmos(); break;
 			case "quit": m_quit = true; break;
 			default: Engine.Frame(FrameTime); Send(words[0], arg); Engine.Frame(FrameTime); break;
 		}
+	}
+
+	/// <summary>Sets the text of the scene's active input field, as typing into it would.</summary>
+	public void TypeText(string text)
+	{
+		foreach (GameObject go in Engine.objects)
+			if (go.activeInHierarchy && go.GetComponent<UIInput>()) go.GetComponent<UIInput>().text = text;
 	}
 
 	/// <summary>Sends a button's message to the controller, the argument as its handler takes it.</summary>

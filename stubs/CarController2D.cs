@@ -1,5 +1,6 @@
 // Stand-in for the 2D vehicle physics controller: it falls until its wheels meet the ground, then
-// drives along it with the Vertical axis and leans with the slope. Upside down, it is dead.
+// drives along it with the Vertical axis and leans with the slope. The Horizontal axis turns it, on
+// the ground and in the air: A nose up, D nose down. Upside down, it is dead.
 using UnityEngine;
 
 public class CarWheel2D : MonoBehaviour
@@ -26,6 +27,8 @@ public class CarController2D : MonoBehaviour
 	public float m_maxSpeed = 15f;
 	public float m_acceleration = 8f;
 	public float m_gravity = 9.81f;
+	public float m_turnSpeed = 90f;
+	float m_lean;
 
 	public bool IsGrounded { get { return BackWheel.IsGrounded || FrontWheel.IsGrounded; } }
 
@@ -52,9 +55,12 @@ public class CarController2D : MonoBehaviour
 		float sink = Mathf.Max(back - (BackWheel.transform.position.y - BackWheel.m_radius),
 			front - (FrontWheel.transform.position.y - FrontWheel.m_radius));
 		if (sink > 0) transform.position += new Vector3(0, sink, 0);
+		float turn = -Input.GetAxis("Horizontal") * m_turnSpeed * Time.fixedDeltaTime;
+		m_lean += turn;
 		if (!BackWheel.isGroundedAt(back) && !FrontWheel.isGroundedAt(front))
 		{
 			body.velocity += new Vector2(0, -m_gravity * Time.fixedDeltaTime);
+			transform.eulerAngles += new Vector3(0, 0, turn);
 			return;
 		}
 		Vector2 dir = new Vector2(1, 0);
@@ -63,6 +69,6 @@ public class CarController2D : MonoBehaviour
 		float speed = Vector2.Dot(body.velocity, dir) + (Input.GetAxis("Vertical") * m_acceleration - m_gravity * dir.y) * Time.fixedDeltaTime;
 		if (Input.GetAxis("Vertical") == 0) speed *= 1f - 0.5f * Time.fixedDeltaTime;
 		body.velocity = dir * Mathf.Clamp(speed, -m_maxSpeed, m_maxSpeed);
-		transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg);
+		transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg + m_lean);
 	}
 }

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -87,6 +88,7 @@ public class BikeGameTests
 		Assert.True(GameObject.Find("GUI/Progress").GetComponent<UISlider>().sliderValue > 0.05f);
 		Assert.True(GameObject.Find("BikeEngineSound/Engine").GetComponent<AudioSource>().pitch > 1.3f);
 		Assert.Equal(10f, GameObject.Find("DustBack").GetComponent<ParticleSystem>().emissionRate);
+		Assert.Equal("4", GameObject.Find("GUI/Time").GetComponent<UILabel>().text);
 		host.Command("release W");
 	}
 
@@ -115,7 +117,7 @@ public class BikeGameTests
 	}
 
 	[Fact]
-	public void SomethingOnTheHeadKillsTheBikeAndSpacePlaysAgain()
+	public void SomethingOnTheHeadOrTurningOverKillsTheBikeAndSpacePlaysAgain()
 	{
 		Host host = Level(4);
 		host.Wait(1.5f);
@@ -130,6 +132,14 @@ public class BikeGameTests
 		host.Command("hold Space");
 		Assert.Contains("Analytics event: levelFail_40lvl levelNumber=4", Play.log.ToString());
 		Assert.Null(GameObject.Find("Rock"));
+		host.Command("release Space");
+		host.Command("hold A");
+		host.Wait(0.5f);
+		Assert.False(Bike().GetComponent<CarController2D>().m_isDead);
+		host.Wait(1f);
+		Assert.True(Bike().GetComponent<CarController2D>().m_isDead);
+		host.Command("hold Space");
+		Assert.Equal(2, Regex.Matches(Play.log.ToString(), "levelFail_40lvl").Count);
 	}
 
 	[Fact]

@@ -156,7 +156,7 @@ public class ComponentTests
 		main.tag = "MainCamera";
 		main.orthographicSize = 300f;
 		UIViewport viewport = Attach<UIViewport>("UI Camera");
-		Camera ui = viewport.gameObject.AddComponent<Camera>();
+		Camera ui = viewport.GetComponent<Camera>();
 		host.Wait(0.05f);
 		Assert.Equal(new Rect(0, 0, 1, 1), ui.rect);
 		viewport.topLeft = new GameObject("TopLeft").transform;

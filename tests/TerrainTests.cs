@@ -38,8 +38,8 @@ public class TerrainTests
 		host.Command("hold C");
 		host.Command("release C");
 		Assert.Equal(new Vector3(500, 500, -675).ToString(), Camera.main.transform.position.ToString());
-		car.transform.eulerAngles = new Vector3(0, 0, 180);
-		host.Wait(0.5f);
+		host.Command("hold D");
+		host.Wait(1.5f);
 		Assert.True(car.transform.Find("Dead").gameObject.activeSelf);
 		Assert.Single(Engine.objects, o => o.name == "FX_Explode(Clone)");
 	}

@@ -61,16 +61,15 @@ public class TruckGameTests
 		host.Command("onProfile");
 		Assert.Equal("Player", Label("MainMenu/Profiles/Profile1/Label"));
 		Assert.True(GameObject.Find("MainMenu/Profiles/Profile1").GetComponent<UICheckbox>().isChecked);
-		UIInput input = GameObject.Find("MainMenu/Profiles/Input").GetComponent<UIInput>();
-		input.text = "";
+		host.Command("type");
 		host.Command("onCreateNewProfile");
 		Assert.False(Play.Active("MainMenu/Profiles/Profile2"));
-		input.text = "Anna";
+		host.Command("type Anna");
 		host.Command("onCreateNewProfile");
 		Assert.Equal("Anna", Label("MainMenu/Profiles/Profile2/Label"));
 		Assert.True(GameObject.Find("MainMenu/Profiles/Profile2").GetComponent<UICheckbox>().isChecked);
-		Assert.Equal("New Player Name", input.text);
-		input.text = "Player";
+		Assert.Equal("New Player Name", GameObject.Find("MainMenu/Profiles/Input").GetComponent<UIInput>().text);
+		host.Command("type Player");
 		host.Command("onSubmitNewProfile");
 		Assert.False(Play.Active("MainMenu/Profiles/Profile3"));
 		host.Command("OnActivate1 true");
@@ -214,7 +213,8 @@ public class TruckGameTests
 		host.Command("onHelpOk");
 		host.Wait(0.2f);
 		GameObject truck = GameObject.Find("Truck");
-		cBonus zombie = Bonuses().Last(b => b.m_bonusType == 2);
+		// the zombie farthest from the truck, which stands still, so that they never meet by chance
+		cBonus zombie = Bonuses().Where(b => b.m_bonusType == 2).OrderBy(b => Mathf.Abs(b.transform.position.x - truck.transform.position.x)).Last();
 		float x = zombie.transform.position.x;
 		float scale = zombie.transform.localScale.x;
 		host.Wait(1f);
@@ -227,8 +227,10 @@ public class TruckGameTests
 		Assert.False(zombie.gameObject.activeSelf);
 		Assert.Equal(killed + 1, cGlobal.m_levelRewards.zombieKilled);
 		Assert.NotNull(GameObject.Find("FX_BloodSmash(Clone)"));
-		truck.transform.eulerAngles = new Vector3(0, 0, 180);
-		host.Wait(0.1f);
+		host.Command("hold A");
+		host.Wait(0.5f);
+		Assert.False(Play.Active("GUI/Fail"));
+		host.Wait(1f);
 		Assert.True(Play.Active("Truck Root/Truck/Dead"));
 		Assert.NotNull(GameObject.Find("FX_Explode(Clone)"));
 		Assert.True(Play.Active("GUI/Fail"));
@@ -242,25 +244,36 @@ public class TruckGameTests
 	}
 
 	[Fact]
-	public void BonusesAreSplitByTheMissionType()
+	public void BonusesAreSplitByTheMissionTypeEvenWhereATypeHasNone()
 	{
-		foreach (cMissionType mission in new cMissionType[] { cMissionType.missionResources, cMissionType.missionResque, cMissionType.missionZombie })
+		// three tiles plan 19 bonuses: no human on every mission but rescue, no resource on rescue
+		try
 		{
-			Host host = WithProfile(1, 0, 0);
-			cGlobal.m_missionType = mission;
-			host.Load("Game");
-			host.Wait(0.2f);
-			cGame game = host.controller.GetComponent<cGame>();
-			int points = (int)((Play.Field<float>(game, "m_endX") - Play.Field<float>(game, "m_startX")) / 2f);
-			int total = (int)((points - 2) * cGlobal.m_bonusDensity);
-			int[] counts = new int[3];
-			foreach (cBonus bonus in Bonuses()) counts[bonus.m_bonusType]++;
-			Assert.Equal(Mathf.FloorToInt(total * mission.m_resoucePercent), counts[0]);
-			Assert.Equal(Mathf.FloorToInt(total * mission.m_humanPercent), counts[1]);
-			Assert.Equal(total, counts.Sum());
-			string[] kinds = Bonuses().Select(b => b.name).Distinct().ToArray();
-			if (mission == cMissionType.missionResque) Assert.Contains("Human2(Clone)", kinds);
-			Assert.Contains("Zombie2(Clone)", kinds);
+			foreach (int length in new int[] { 20, 3 })
+				foreach (cMissionType mission in new cMissionType[] { cMissionType.missionResources, cMissionType.missionResque, cMissionType.missionZombie })
+				{
+					cGlobal.m_minLevelLength = length;
+					Host host = WithProfile(1, 0, 0);
+					cGlobal.m_missionType = mission;
+					host.Load("Game");
+					host.Wait(0.2f);
+					cGame game = host.controller.GetComponent<cGame>();
+					int points = (int)((Play.Field<float>(game, "m_endX") - Play.Field<float>(game, "m_startX")) / 2f);
+					int total = (int)((points - 2) * cGlobal.m_bonusDensity);
+					int[] counts = new int[3];
+					foreach (cBonus bonus in Bonuses()) counts[bonus.m_bonusType]++;
+					Assert.Equal(Mathf.FloorToInt(total * mission.m_resoucePercent), counts[0]);
+					Assert.Equal(Mathf.FloorToInt(total * mission.m_humanPercent), counts[1]);
+					Assert.Equal(total, counts.Sum());
+					if (length == 3) continue;
+					string[] kinds = Bonuses().Select(b => b.name).Distinct().ToArray();
+					if (mission == cMissionType.missionResque) Assert.Contains("Human2(Clone)", kinds);
+					Assert.Contains("Zombie2(Clone)", kinds);
+				}
+		}
+		finally
+		{
+			cGlobal.m_minLevelLength = 20;
 		}
 	}
 

@@ -409,6 +409,8 @@ public class cGame : MonoBehaviour
 				}
 			}
 			
+			// pass over the types with none (left) to place
+			while(typeAmount[generationStateIndex] == 0) generationStateIndex ++;
 			if(generationStateIndex == 0)
 			{
 				bonus = Instantiate(m_bonusResources) as GameObject;

@@ -595,7 +595,7 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 
 		/** Level Time **/
 		m_lvlTime += Time.deltaTime;
-		m_timeLabel.text = string.Empty;
+		m_timeLabel.text = string.Empty + Mathf.FloorToInt(m_lvlTime);
 		/** Level Time **/
 
 
