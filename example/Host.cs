@@ -15,8 +15,6 @@ public class Host
 
 	public Host(string dataPath)
 	{
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Application.persistentDataPath = dataPath;
 		Engine.isQuitting = false;
 		Time.timeScale = 1f;

@@ -70,7 +70,9 @@ public class BikeGameTests
 	[Fact]
 	public void TheBikeLandsAndDrivesThroughTheLoadedLevel()
 	{
-		Host host = Level(2);
+		Host host = null;
+		Play.CommaDecimals(() => host = Level(2));
+		Assert.Equal(-6.6f, GameObject.Find("Finish").transform.position.y);
 		Assert.Single(GameObject.Find("Obstacles").GetComponentsInChildren<BoxCollider2D>());
 		Assert.Equal(3, GameObject.Find("Decorations").transform.childCount);
 		Assert.Equal(10, GameObject.Find("Terrain").GetComponent<EdgeCollider2D>().points.Length);
@@ -172,19 +174,22 @@ public class BikeGameTests
 		try
 		{
 			Directory.SetCurrentDirectory(dir);
-			Host host = Level(5, true);
+			Host host = null;
+			Play.CommaDecimals(() => host = Level(5, true));
 			Transform decor = GameObject.Find("Decorations").transform;
 			Assert.Contains(decor.Cast<Transform>(), t => t.name == "EyeCandies/Windmill(Clone)");
 			Assert.True(GameObject.Find("Obstacles").transform.childCount > 0);
 			Assert.True(GameObject.Find("Physics Objects").transform.childCount > 0);
 			int decorations = decor.childCount, obstacles = GameObject.Find("Obstacles").transform.childCount;
 			int points = GameObject.Find("Terrain").GetComponent<EdgeCollider2D>().points.Length;
-			host.Command("hold O");
+			Vector3 finish = GameObject.Find("Finish").transform.position;
+			Play.CommaDecimals(() => host.Command("hold O"));
 			File.Copy(Path.Combine(dir, "LevelsXml", "level5.xml"), shipped, true);
 			Level(5);
 			Assert.Equal(decorations, GameObject.Find("Decorations").transform.childCount);
 			Assert.Equal(obstacles, GameObject.Find("Obstacles").transform.childCount);
 			Assert.Equal(points, GameObject.Find("Terrain").GetComponent<EdgeCollider2D>().points.Length);
+			Assert.Equal(finish, GameObject.Find("Finish").transform.position);
 		}
 		finally
 		{

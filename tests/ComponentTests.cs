@@ -171,7 +171,7 @@ public class ComponentTests
 		Assert.Equal(0.5f, ui.orthographicSize, 4);
 		host.Command("show");
 		Assert.Contains("Analytics start: YOUR_UNITY_ANALYTICS_PROJECT_ID", Play.log.ToString());
-		Assert.Contains("Gizmo Pivot.png at (1.0, 2.0, 0.0)", Play.log.ToString());
+		Assert.Contains("Gizmo Pivot.png at " + new Vector3(1, 2, 0), Play.log.ToString());
 		Assert.Contains("Gizmo SpawnPoint.png", Play.log.ToString());
 	}
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -22,6 +23,17 @@ public static class Play
 		Engine.Clear();
 		if (scene != null) host.Load(scene);
 		return host;
+	}
+
+	/// <summary>Runs an action in a locale that writes decimals with a comma.</summary>
+	public static void CommaDecimals(System.Action action)
+	{
+		CultureInfo previous = CultureInfo.CurrentCulture, culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		culture.NumberFormat.NumberDecimalSeparator = ",";
+		culture.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = culture;
+		try { action(); }
+		finally { CultureInfo.CurrentCulture = previous; }
 	}
 
 	public static bool Active(string path) { return GameObject.Find(path) != null; }

@@ -42,6 +42,14 @@ public class TerrainTests
 		host.Wait(1.5f);
 		Assert.True(car.transform.Find("Dead").gameObject.activeSelf);
 		Assert.Single(Engine.objects, o => o.name == "FX_Explode(Clone)");
+		host.Command("release D");
+		host.Command("hold R");
+		host.Command("release R");
+		car = GameObject.Find("PlayerBike(Clone)");
+		Object.DestroyImmediate(car.transform.Find("Dead").gameObject);
+		host.Command("hold D");
+		host.Wait(1.5f);
+		Assert.Equal(2, Engine.objects.Count(o => o.name == "FX_Explode(Clone)"));
 	}
 
 	[Fact]
@@ -70,5 +78,6 @@ public class TerrainTests
 		args = new object[] { new Vector2(0, 0), new Vector2(30, 0), null };
 		Assert.Equal(5, lists.Invoke(test, args));
 		Assert.Equal(new string[] { "log" }, ((Dictionary<string, cObstaclesGroup>)args[2])["slope-left"].m_obstacles.Select(o => o.name));
+		Play.CommaDecimals(() => Assert.Equal(1.5f, new cObstaclesLoader().load()["slope-left"].m_obstacles[1].scale.x));
 	}
 }

@@ -55,9 +55,9 @@ public class cObstaclesLoader {
 				
 				cObstacles o = new cObstacles();
 				o.name = oNode.Attributes.GetNamedItem("name").InnerText;
-				o.difficulty = float.Parse(oNode.Attributes.GetNamedItem("difficulty").InnerText);
+				o.difficulty = float.Parse(oNode.Attributes.GetNamedItem("difficulty").InnerText, System.Globalization.CultureInfo.InvariantCulture);
 				
-					float scaleXTmp = float.Parse(oNode.Attributes.GetNamedItem("scaleX").InnerText);
+					float scaleXTmp = float.Parse(oNode.Attributes.GetNamedItem("scaleX").InnerText, System.Globalization.CultureInfo.InvariantCulture);
 					// Only X scale comes from the data; Y and Z stay 1.
 					o.scale = new Vector3(scaleXTmp, 1, 1);
 				

@@ -93,9 +93,9 @@ public class cTestTerrainGenerate : MonoBehaviour {
 		}
 		
 		if (m_carController && m_carController.m_isDead) {
-			GameObject dead = m_car.transform.Find ("Dead").gameObject;
+			Transform dead = m_car.transform.Find ("Dead");
 			if (dead) {
-				dead.SetActive(true);
+				dead.gameObject.SetActive(true);
 			}
 
 			GameObject explosion = Instantiate (m_explosionPrefab) as GameObject;
@@ -126,7 +126,7 @@ public class cTestTerrainGenerate : MonoBehaviour {
 			XmlNode node = nodes[i];
 			XmlNode xNode = node.Attributes.GetNamedItem("x");
 			XmlNode yNode = node.Attributes.GetNamedItem("y");
-			vertex[i] = new Vector2 (System.Single.Parse (xNode.InnerText), System.Single.Parse (yNode.InnerText));
+			vertex[i] = new Vector2 (System.Single.Parse (xNode.InnerText, System.Globalization.CultureInfo.InvariantCulture), System.Single.Parse (yNode.InnerText, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		return vertex;
 	}

@@ -2,6 +2,7 @@
 using UnityEngine;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine.Cloud.Analytics;
 /** IMPORTS ??? **/
@@ -762,9 +763,9 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 
 
 		/** Save FinishButton **/
-		xmlWriter.WriteLine("<finishPos x='"+m_finish.transform.position.x+
-		                    "' y='"+m_finish.transform.position.y+
-		                    "' z='"+m_finish.transform.position.z+
+		xmlWriter.WriteLine("<finishPos x='"+m_finish.transform.position.x.ToString(CultureInfo.InvariantCulture)+
+		                    "' y='"+m_finish.transform.position.y.ToString(CultureInfo.InvariantCulture)+
+		                    "' z='"+m_finish.transform.position.z.ToString(CultureInfo.InvariantCulture)+
 		                    "' />");
 		/** Save FinishButton **/
 
@@ -773,7 +774,7 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 		/** Save Landscape **/
 		xmlWriter.WriteLine("<landscape>");
 		foreach(Vector2 gPoint in m_groundPoints){
-			string tstring = "<p x = '"+gPoint.x+"' y='"+gPoint.y+"' />";
+			string tstring = "<p x = '"+gPoint.x.ToString(CultureInfo.InvariantCulture)+"' y='"+gPoint.y.ToString(CultureInfo.InvariantCulture)+"' />";
 			xmlWriter.WriteLine(tstring);
 		}
 		xmlWriter.WriteLine("</landscape>\n");
@@ -787,8 +788,8 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 			Transform obj = m_obstaclesContainer.transform.GetChild(i);
 
 			string tstring = "<obst";
-			tstring += " x='"+obj.position.x+"' y='"+obj.position.y+"' z='"+obj.position.z+"'";
-			tstring += " ang= '"+obj.eulerAngles.z+"'";
+			tstring += " x='"+obj.position.x.ToString(CultureInfo.InvariantCulture)+"' y='"+obj.position.y.ToString(CultureInfo.InvariantCulture)+"' z='"+obj.position.z.ToString(CultureInfo.InvariantCulture)+"'";
+			tstring += " ang= '"+obj.eulerAngles.z.ToString(CultureInfo.InvariantCulture)+"'";
 			tstring += " prefab='"+obj.name.Replace("(Clone)", string.Empty)+"'";
 			tstring += "/>";
 
@@ -810,8 +811,8 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 				spOrder = sp.sortingOrder;
 
 			string tstring = "<dec";
-			tstring += " x='"+obj.position.x+"' y='"+obj.position.y+"' z='"+obj.position.z+"'";
-			tstring += " ang= '"+obj.eulerAngles.z+"' scale= '"+obj.localScale.x+"'";
+			tstring += " x='"+obj.position.x.ToString(CultureInfo.InvariantCulture)+"' y='"+obj.position.y.ToString(CultureInfo.InvariantCulture)+"' z='"+obj.position.z.ToString(CultureInfo.InvariantCulture)+"'";
+			tstring += " ang= '"+obj.eulerAngles.z.ToString(CultureInfo.InvariantCulture)+"' scale= '"+obj.localScale.x.ToString(CultureInfo.InvariantCulture)+"'";
 			tstring += " prefab='"+obj.name.Replace("(Clone)", string.Empty)+"'";
 			tstring += " sortingOrder='"+spOrder+"'";
 			tstring += "/>";
@@ -861,7 +862,7 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 		List<Vector2> trajectory = new List<Vector2>();
 		XmlNodeList traj_m = doc.GetElementsByTagName("landscape")[0].ChildNodes; //Ряд точек
 		foreach(XmlNode p in traj_m){
-			Vector2 dot = new Vector2(float.Parse(p.Attributes[0].InnerText), float.Parse(p.Attributes[1].InnerText));
+			Vector2 dot = new Vector2(float.Parse(p.Attributes[0].InnerText, CultureInfo.InvariantCulture), float.Parse(p.Attributes[1].InnerText, CultureInfo.InvariantCulture));
 			trajectory.Add(dot);
 		}
 		buildTerrainByPoints(trajectory); //Построим по этим точкам
@@ -877,12 +878,12 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 		foreach(XmlNode p in decor_m){
 			/** Parse **/
 			Vector3 pos = new Vector3();
-			pos.x = float.Parse(p.Attributes[0].InnerText);
-			pos.y = float.Parse(p.Attributes[1].InnerText);
-			pos.z = float.Parse(p.Attributes[2].InnerText);
-			float ang = float.Parse(p.Attributes[3].InnerText);
+			pos.x = float.Parse(p.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+			pos.y = float.Parse(p.Attributes[1].InnerText, CultureInfo.InvariantCulture);
+			pos.z = float.Parse(p.Attributes[2].InnerText, CultureInfo.InvariantCulture);
+			float ang = float.Parse(p.Attributes[3].InnerText, CultureInfo.InvariantCulture);
 			Vector3 angVector = new Vector3(0,0,ang);
-			float scale = float.Parse(p.Attributes[4].InnerText);
+			float scale = float.Parse(p.Attributes[4].InnerText, CultureInfo.InvariantCulture);
 			Vector3 scaleVector = new Vector3(scale,scale,scale);
 			int sortingOrder = int.Parse(p.Attributes[6].InnerText);
 			/** Parse **/
@@ -912,10 +913,10 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 		foreach(XmlNode p in obstacles_m){
 			/** Parse **/
 			Vector3 pos = new Vector3();
-			pos.x = float.Parse(p.Attributes[0].InnerText);
-			pos.y = float.Parse(p.Attributes[1].InnerText);
-			pos.z = float.Parse(p.Attributes[2].InnerText);
-			float ang = float.Parse(p.Attributes[3].InnerText);
+			pos.x = float.Parse(p.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+			pos.y = float.Parse(p.Attributes[1].InnerText, CultureInfo.InvariantCulture);
+			pos.z = float.Parse(p.Attributes[2].InnerText, CultureInfo.InvariantCulture);
+			float ang = float.Parse(p.Attributes[3].InnerText, CultureInfo.InvariantCulture);
 
 			Vector3 angVector = new Vector3(0,0,ang);
 			/** Parse **/
@@ -935,9 +936,9 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 		/** Finish ! **/
 		XmlNode finishPos = doc.GetElementsByTagName("finishPos")[0];
 		Vector3 finishPositionVector = new Vector3();
-		finishPositionVector.x = float.Parse(finishPos.Attributes[0].InnerText);
-		finishPositionVector.y = float.Parse(finishPos.Attributes[1].InnerText);
-		finishPositionVector.z = float.Parse(finishPos.Attributes[2].InnerText);
+		finishPositionVector.x = float.Parse(finishPos.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+		finishPositionVector.y = float.Parse(finishPos.Attributes[1].InnerText, CultureInfo.InvariantCulture);
+		finishPositionVector.z = float.Parse(finishPos.Attributes[2].InnerText, CultureInfo.InvariantCulture);
 
 		m_finish.transform.position = finishPositionVector;
 

@@ -35,7 +35,10 @@ public class BreakObject : MonoBehaviour
 					current = RuntimeServices.Coerce(current, typeof(Transform));
 				}
 				Transform child = (Transform)current;
-				DRenderer = (SpriteRenderer)child.GetComponent(typeof(SpriteRenderer));
+				if ((bool)child.GetComponent(typeof(SpriteRenderer)))
+				{
+					DRenderer = (SpriteRenderer)child.GetComponent(typeof(SpriteRenderer));
+				}
 				UnityRuntimeServices.Update(enumerator, child);
 			}
 		}
