@@ -1,8 +1,5 @@
 using System;
-using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class BreakObject : MonoBehaviour
@@ -26,20 +23,12 @@ public class BreakObject : MonoBehaviour
 		}
 		if (!DRenderer)
 		{
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
-			while (enumerator.MoveNext())
+			foreach (Transform child in transform)
 			{
-				object current = enumerator.Current;
-				if (!(current is Transform))
-				{
-					current = RuntimeServices.Coerce(current, typeof(Transform));
-				}
-				Transform child = (Transform)current;
 				if ((bool)child.GetComponent(typeof(SpriteRenderer)))
 				{
 					DRenderer = (SpriteRenderer)child.GetComponent(typeof(SpriteRenderer));
 				}
-				UnityRuntimeServices.Update(enumerator, child);
 			}
 		}
 		if ((bool)MRenderer)

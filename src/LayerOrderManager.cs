@@ -1,8 +1,5 @@
 using System;
-using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class LayerOrderManager : MonoBehaviour
@@ -23,17 +20,9 @@ public class LayerOrderManager : MonoBehaviour
 		{
 			tmpSprites.Add(spriteRenderer);
 		}
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(NewSprite);
-		while (enumerator.MoveNext())
+		foreach (Transform child in NewSprite)
 		{
-			object current = enumerator.Current;
-			if (!(current is Transform))
-			{
-				current = RuntimeServices.Coerce(current, typeof(Transform));
-			}
-			Transform child = (Transform)current;
 			GetSprites(child);
-			UnityRuntimeServices.Update(enumerator, child);
 		}
 		Sprites = (SpriteRenderer[])tmpSprites.ToBuiltin(typeof(SpriteRenderer));
 	}

@@ -1,8 +1,5 @@
 using System;
-using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class RandomTexture : MonoBehaviour
@@ -32,17 +29,9 @@ public class RandomTexture : MonoBehaviour
 		{
 			tmpRenrerers.Add(skinnedMeshRenderer);
 		}
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(Target);
-		while (enumerator.MoveNext())
+		foreach (Transform target in Target)
 		{
-			object current = enumerator.Current;
-			if (!(current is Transform))
-			{
-				current = RuntimeServices.Coerce(current, typeof(Transform));
-			}
-			Transform target = (Transform)current;
 			GetRenders(target);
-			UnityRuntimeServices.Update(enumerator, target);
 		}
 	}
 

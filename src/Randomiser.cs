@@ -1,8 +1,5 @@
 using System;
-using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Randomiser : MonoBehaviour
@@ -14,17 +11,9 @@ public class Randomiser : MonoBehaviour
 	public virtual void Start()
 	{
 		Objects = new UnityScript.Lang.Array();
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
-		while (enumerator.MoveNext())
+		foreach (Transform child in transform)
 		{
-			object current = enumerator.Current;
-			if (!(current is Transform))
-			{
-				current = RuntimeServices.Coerce(current, typeof(Transform));
-			}
-			Transform child = (Transform)current;
 			Objects.Add(child);
-			UnityRuntimeServices.Update(enumerator, child);
 		}
 		int num = 0;
 		for (int i = 0; i < Objects.length; i++)

@@ -1,6 +1,5 @@
 // Stand-in for the UnityScript runtime (UnityScript.Lang) that code converted from UnityScript calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
@@ -20,11 +19,5 @@ namespace UnityScript.Lang
 			for (int i = 0; i < m_items.Count; i++) result.SetValue(m_items[i], i);
 			return result;
 		}
-	}
-
-	public static class UnityRuntimeServices
-	{
-		public static IEnumerator GetEnumerator(object obj) { return ((IEnumerable)obj).GetEnumerator(); }
-		public static void Update(IEnumerator e, object value) { }
 	}
 }
