@@ -16,10 +16,6 @@ public class Anim
 	public float MinDelay = 3f;
 
 	public float MaxDelay = 7f;
-
-	public Anim()
-	{
-	}
 }
 
 [Serializable]
@@ -83,9 +79,5 @@ public class AnimControl : MonoBehaviour
 		{
 			CurAnim = DefAnim;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

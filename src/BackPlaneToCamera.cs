@@ -30,8 +30,4 @@ public class BackPlaneToCamera : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -48,8 +48,4 @@ public class BikeEngineSound : MonoBehaviour
 			EngineAudio.pitch = Mathf.Lerp(EngineAudio.pitch, 1f, Time.deltaTime * PitchDown);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

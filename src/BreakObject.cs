@@ -72,8 +72,4 @@ public class BreakObject : MonoBehaviour
 		}
 		enabled = false;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

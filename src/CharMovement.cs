@@ -16,8 +16,4 @@ public class CharMovement : MonoBehaviour
 	{
 		transform.position = transform.position + new Vector3(moveDir.x, moveDir.y, 0f) * Time.fixedDeltaTime;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -8,8 +8,4 @@ public class FreezeCameraRotation : MonoBehaviour
 	{
 		transform.rotation = Quaternion.identity;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -12,10 +12,6 @@ public class SectionType
 	public string[] SectionsRight;
 
 	public int Length;
-
-	public SectionType()
-	{
-	}
 }
 
 [Serializable]
@@ -102,9 +98,5 @@ public class Generator : MonoBehaviour
 		section.transform.localRotation = Quaternion.identity;
 		CurSections.Add(section);
 		LastPivotPos = section.transform.Find("Pivot").transform.position;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

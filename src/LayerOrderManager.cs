@@ -26,8 +26,4 @@ public class LayerOrderManager : MonoBehaviour
 		}
 		Sprites = (SpriteRenderer[])tmpSprites.ToBuiltin(typeof(SpriteRenderer));
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -8,8 +8,4 @@ public class PivotGizmo : MonoBehaviour
 	{
 		Gizmos.DrawIcon(transform.position, "Pivot.png", true);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -34,8 +34,4 @@ public class RandomTexture : MonoBehaviour
 			GetRenders(target);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -28,8 +28,4 @@ public class Randomiser : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
