@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Anim
@@ -40,15 +39,14 @@ public class AnimControl : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (!(CurDelay > 0))
+		if (CurDelay <= 0)
 		{
 			CurAnimIndex++;
 			if (CurAnimIndex == AnimStates.Length)
 			{
 				CurAnimIndex = 0;
 			}
-			float num = UnityEngine.Random.Range(AnimStates[CurAnimIndex].MinDelay, AnimStates[CurAnimIndex].MaxDelay);
-			CurDelay = num;
+			CurDelay = UnityEngine.Random.Range(AnimStates[CurAnimIndex].MinDelay, AnimStates[CurAnimIndex].MaxDelay);
 		}
 		CurDelay -= Time.deltaTime;
 		if (AnimStates[CurAnimIndex].MoveTarget)
@@ -66,8 +64,8 @@ public class AnimControl : MonoBehaviour
 	{
 		Quaternion to = Quaternion.LookRotation(AnimStates[CurAnimIndex].MoveTarget.position - transform.position);
 		transform.rotation = Quaternion.Slerp(transform.rotation, to, Time.deltaTime * AnimStates[CurAnimIndex].AngSpeed);
-		float num = Vector3.Distance(AnimStates[CurAnimIndex].MoveTarget.position, transform.position);
-		if (!(num <= 0.1f))
+		float distance = Vector3.Distance(AnimStates[CurAnimIndex].MoveTarget.position, transform.position);
+		if (distance > 0.1f)
 		{
 			transform.position = Vector3.MoveTowards(transform.position, AnimStates[CurAnimIndex].MoveTarget.position, Time.deltaTime * AnimStates[CurAnimIndex].MoveSpeed);
 			if (CurAnim != AnimStates[CurAnimIndex].Name)

@@ -12,21 +12,19 @@ public class BackPlaneToCamera : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((bool)Target)
+		if (Target)
 		{
 			if (x)
 			{
-				float num = Target.position.x;
 				Vector3 position = transform.position;
-				position.x = num;
+				position.x = Target.position.x;
 				transform.position = position;
 			}
 			if (y)
 			{
-				float num2 = Target.position.y;
-				Vector3 position2 = transform.position;
-				position2.y = num2;
-				transform.position = position2;
+				Vector3 position = transform.position;
+				position.y = Target.position.y;
+				transform.position = position;
 			}
 		}
 	}

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class BikeEngineSound : MonoBehaviour
@@ -29,19 +28,18 @@ public class BikeEngineSound : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (!(Input.GetAxis("Vertical") <= 0f))
+		if (Input.GetAxis("Vertical") > 0f)
 		{
 			if (bGas)
 			{
 				bGas = false;
-				int num = UnityEngine.Random.Range(0, GasSounds.Length);
-				GasAudio.clip = GasSounds[num];
+				GasAudio.clip = GasSounds[UnityEngine.Random.Range(0, GasSounds.Length)];
 				GasAudio.Play();
 			}
 			EngineAudio.volume = Mathf.Lerp(EngineAudio.volume, EngineVolume, Time.deltaTime * PitchUp);
 			EngineAudio.pitch = Mathf.Lerp(EngineAudio.pitch, EnginePitch, Time.deltaTime * PitchUp);
 		}
-		if (!(Input.GetAxis("Vertical") > 0f))
+		if (Input.GetAxis("Vertical") <= 0f)
 		{
 			bGas = true;
 			EngineAudio.volume = Mathf.Lerp(EngineAudio.volume, IdleVolume, Time.deltaTime * PitchDown);

@@ -25,17 +25,17 @@ public class BreakObject : MonoBehaviour
 		{
 			foreach (Transform child in transform)
 			{
-				if ((bool)child.GetComponent(typeof(SpriteRenderer)))
+				if (child.GetComponent(typeof(SpriteRenderer)))
 				{
 					DRenderer = (SpriteRenderer)child.GetComponent(typeof(SpriteRenderer));
 				}
 			}
 		}
-		if ((bool)MRenderer)
+		if (MRenderer)
 		{
 			MRenderer.enabled = true;
 		}
-		if ((bool)DRenderer)
+		if (DRenderer)
 		{
 			DRenderer.enabled = false;
 		}
@@ -52,23 +52,23 @@ public class BreakObject : MonoBehaviour
 	public virtual void Destroy()
 	{
 		Destroyed = true;
-		if ((bool)MRenderer)
+		if (MRenderer)
 		{
 			MRenderer.enabled = false;
 		}
-		if ((bool)DRenderer)
+		if (DRenderer)
 		{
 			DRenderer.enabled = true;
 		}
-		if ((bool)Effect)
+		if (Effect)
 		{
 			Vector3 position = transform.position;
 			position.z = -1f;
-			GameObject obj = Instantiate(Effect, position, Quaternion.identity) as GameObject;
+			Instantiate(Effect, position, Quaternion.identity);
 		}
 		if (bDestroy)
 		{
-			global::UnityEngine.Object.Destroy(gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 		enabled = false;
 	}

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class SectionType
@@ -50,8 +49,7 @@ public class Generator : MonoBehaviour
 		{
 			for (int i = 0; i < CurSections.length; i++)
 			{
-				GameObject go = CurSections[i] as GameObject;
-				global::UnityEngine.Object.DestroyImmediate(go);
+				DestroyImmediate(CurSections[i] as GameObject);
 			}
 			CurSections = new UnityScript.Lang.Array();
 			LastPivotPos = Vector3.zero;
@@ -82,10 +80,9 @@ public class Generator : MonoBehaviour
 		}
 	}
 
-	public virtual void NewSection(string[] CurSections)
+	public virtual void NewSection(string[] Sections)
 	{
-		int num = UnityEngine.Random.Range(0, CurSections.Length);
-		CreateSection(CurSections[num]);
+		CreateSection(Sections[UnityEngine.Random.Range(0, Sections.Length)]);
 	}
 
 	public virtual void CreateSection(string SectionName)

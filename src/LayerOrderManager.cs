@@ -16,7 +16,7 @@ public class LayerOrderManager : MonoBehaviour
 	public virtual void GetSprites(Transform NewSprite)
 	{
 		SpriteRenderer spriteRenderer = (SpriteRenderer)NewSprite.GetComponent(typeof(SpriteRenderer));
-		if ((bool)spriteRenderer)
+		if (spriteRenderer)
 		{
 			tmpSprites.Add(spriteRenderer);
 		}

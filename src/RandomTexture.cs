@@ -13,11 +13,11 @@ public class RandomTexture : MonoBehaviour
 		if (textures.Length > 0)
 		{
 			GetRenders(transform);
-			int num = UnityEngine.Random.Range(0, textures.Length);
+			int textureIndex = UnityEngine.Random.Range(0, textures.Length);
 			for (int i = 0; i < tmpRenrerers.length; i++)
 			{
 				SkinnedMeshRenderer skinnedMeshRenderer = tmpRenrerers[i] as SkinnedMeshRenderer;
-				skinnedMeshRenderer.material.SetTexture("_MainTex", textures[num]);
+				skinnedMeshRenderer.material.SetTexture("_MainTex", textures[textureIndex]);
 			}
 		}
 	}
@@ -25,7 +25,7 @@ public class RandomTexture : MonoBehaviour
 	public virtual void GetRenders(Transform Target)
 	{
 		SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)Target.GetComponent(typeof(SkinnedMeshRenderer));
-		if ((bool)skinnedMeshRenderer)
+		if (skinnedMeshRenderer)
 		{
 			tmpRenrerers.Add(skinnedMeshRenderer);
 		}

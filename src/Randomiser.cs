@@ -15,16 +15,16 @@ public class Randomiser : MonoBehaviour
 		{
 			Objects.Add(child);
 		}
-		int num = 0;
+		int activeCount = 0;
 		for (int i = 0; i < Objects.length; i++)
 		{
-			GameObject gameObject = ((Component)(Objects[i] as Transform)).gameObject;
-			int num2 = UnityEngine.Random.Range(0, Objects.length);
-			gameObject.SetActive(false);
-			if (num < Count && num2 <= i)
+			GameObject childObject = (Objects[i] as Transform).gameObject;
+			int roll = UnityEngine.Random.Range(0, Objects.length);
+			childObject.SetActive(false);
+			if (activeCount < Count && roll <= i)
 			{
-				gameObject.SetActive(true);
-				num++;
+				childObject.SetActive(true);
+				activeCount++;
 			}
 		}
 	}
