@@ -118,8 +118,7 @@ public class cBase : MonoBehaviour
 		{
 			if(tr.name == spriteName)
 			{
-				GameObject spriteObject = tr.gameObject;
-				return spriteObject;
+				return tr.gameObject;
 			}
 		}
 		return null;

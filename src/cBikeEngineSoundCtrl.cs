@@ -37,7 +37,7 @@ public class cBikeEngineSoundCtrl : MonoBehaviour {
 				
 				// The integer overload excludes the upper bound, so the index stays inside the
 				// clip array.
-				int gasRnd = (int)Random.Range(0, m_gasSounds.Length);
+				int gasRnd = Random.Range(0, m_gasSounds.Length);
 				m_gasSource.clip = m_gasSounds[gasRnd];
 				m_gasSource.Play();
 			}

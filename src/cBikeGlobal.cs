@@ -98,11 +98,11 @@ public class cBikeGlobal
 			reader =  new System.IO.StreamReader(filename);
 		} catch (FileNotFoundException) {
 			// A missing or inaccessible file is created with 0 levels finished.
-			saveProgress((int)0);
-			return (int)0;
+			saveProgress(0);
+			return 0;
 		} catch (System.IO.IsolatedStorage.IsolatedStorageException) {
-			saveProgress((int)0);
-			return (int)0;
+			saveProgress(0);
+			return 0;
 		}
 		
 		string tmpString = string.Empty;

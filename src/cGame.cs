@@ -332,20 +332,16 @@ public class cGame : MonoBehaviour
 	
 	void generateObjects()
 	{
-		Vector3 objPos;
 		foreach(Vector2 objectPos in m_objectsPosition)
 		{
-			objPos = objectPos;
-			GameObject objPrefab = null;
-			
-			Vector3 pos = new Vector3(objPos.x, objPos.y + 2.0f, 0.0f);
+			Vector3 pos = new Vector3(objectPos.x, objectPos.y + 2.0f, 0.0f);
 		
 			
 			int index = Random.Range(0, m_carsPrefabs.Length);
-			objPrefab = Instantiate(m_carsPrefabs[index]) as GameObject;
+			GameObject obj = Instantiate(m_carsPrefabs[index]) as GameObject;
 			
-			objPrefab.transform.position = pos;
-			objPrefab.transform.parent = m_tileContainer.transform;
+			obj.transform.position = pos;
+			obj.transform.parent = m_tileContainer.transform;
 		}
 	}
 	void generateBonuses()

@@ -39,8 +39,7 @@ public class cMainMenu : MonoBehaviour
 
 	void onExit(string param)
 	{
-		string url = String.Empty;
-		Application.OpenURL(url);
+		Application.OpenURL(String.Empty);
 		Process.GetCurrentProcess().Kill();
 	}
 
@@ -95,7 +94,7 @@ public class cMainMenu : MonoBehaviour
 
 	void updateProfilesList()
 	{
-		string[] names = new string[8];
+		string[] names;
 		m_profileManager.getAllProfilesNames(out names);
 
 		cProfile current = m_profileManager.getCurrentProfile();

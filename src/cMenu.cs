@@ -26,7 +26,7 @@ public class cMenu : MonoBehaviour {
 	private void onStartGame() {
 		activateMenu(2);
 		// Each stage has 20 levels: 25 finished levels select stage 1.
-		acivateStage((int)(cBikeGlobal.loadProgress() / 20));
+		acivateStage(cBikeGlobal.loadProgress() / 20);
 	}
 	
 	private void onGarage() {
@@ -155,7 +155,7 @@ public class cMenu : MonoBehaviour {
 		
 		// The stage follows progress only while the stored menu is the mission menu.
 		if (cBikeGlobal.m_curMenu == 2) {
-			acivateStage((int)(numAvailableLevels-1) / 20);
+			acivateStage((numAvailableLevels-1) / 20);
 		}
 		
 		Debug.Log("PROGRESS LOADED! NEXT LEVEL " + numAvailableLevels);

@@ -181,7 +181,7 @@ public class cTestTerrainGenerate : MonoBehaviour {
 
 		m_isNeedResetCar = true;
 		raw = m_terrain.Path.GetVertsRaw ();
-		Vector3 pos = (Vector3)(raw [1]);
+		Vector3 pos = raw [1];
 		pos.x += 5;
 		pos.y += 5;
 		pos.z = 0;
@@ -196,10 +196,9 @@ public class cTestTerrainGenerate : MonoBehaviour {
 		for (int i=2; i<raw.Count-2; i++) {
 			Vector2 v1 = raw [i];
 			Vector2 v2 = raw [i+1];
-			float vlen = (v2-v1).magnitude;
 			Vector2 vnorm = (v2-v1).normalized;
 			float ang = (v2.x-v1.x)/(v2-v1).magnitude;
-			ang = (System.Single) Mathf.Acos (ang) / Mathf.PI * 180;
+			ang = Mathf.Acos (ang) / Mathf.PI * 180;
 			if (v2.y < v1.y) ang = -ang;
 
 			Dictionary <string, cObstaclesGroup>	obstaclesGroup;
@@ -264,16 +263,13 @@ public class cTestTerrainGenerate : MonoBehaviour {
 	
 	int createListsOfPossibleObstaclesForGivenEdge (Vector2 v1, Vector2 v2, out Dictionary <string, cObstaclesGroup> obstaclesGroups) {
 		float vlen = (v2-v1).magnitude;
-		Vector2 vnorm = (v2-v1).normalized;
 
 		obstaclesGroups = new Dictionary <string, cObstaclesGroup>();
 
-		Dictionary <string, cObstaclesGroup>.KeyCollection keyColl = m_obstaclesGroup.Keys;
-		Dictionary <string, cObstaclesGroup>.KeyCollection.Enumerator enumer = keyColl.GetEnumerator ();
 		int nAllObstacles = 0;
-		while (enumer.MoveNext ()) {
+		foreach (string groupName in m_obstaclesGroup.Keys) {
 			cObstaclesGroup sourceObstGr = new cObstaclesGroup();
-			sourceObstGr.m_name = enumer.Current;
+			sourceObstGr.m_name = groupName;
 			sourceObstGr.m_obstacles = new List <cObstacles>();
 
 			for (int i=0; i<m_obstaclesGroup [sourceObstGr.m_name].m_obstacles.Count; i++) {

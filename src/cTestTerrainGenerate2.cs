@@ -335,11 +335,6 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 				decorObj.name = "EyeCandies/"+decorObj.name;
 				decorObj.transform.parent = m_decorContainer.transform;
 				decorObj.transform.position = hit.point;
-
-
-				SpriteRenderer[] srs = decorObj.GetComponentsInChildren<SpriteRenderer>();
-				foreach(SpriteRenderer sr in srs){
-				}
 			}
 		}
 		/** Generate Eye Candy **/
