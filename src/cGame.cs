@@ -282,8 +282,8 @@ public class cGame : MonoBehaviour
 				{
 					if(i > 0)
 					{
-						int adit = Random.Range(1, 100);
-						if(adit > 50)
+						int roll = Random.Range(1, 100);
+						if(roll > 50)
 						{
 							m_objectsPosition.AddLast(new Vector2(tilePos.x, tilePos.y));
 						}

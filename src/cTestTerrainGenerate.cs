@@ -220,7 +220,7 @@ public class cTestTerrainGenerate : MonoBehaviour {
 				nPhysicsObjects = Random.Range (2, 3+1);
 			}
 
-			GameObject obj0 = null;
+			GameObject prevObj = null;
 			for (int j=0; j<nPhysicsObjects; j++) {
 				GameObject physicPrefab = null;
 				int index = 0;
@@ -243,19 +243,19 @@ public class cTestTerrainGenerate : MonoBehaviour {
 
 				GameObject obj = Instantiate (physicPrefab) as GameObject;
 				Vector3 v = new Vector3 (0, 0, 0);
-				if (obj0 == null) {
+				if (prevObj == null) {
 					v.x = v1.x + vnorm.x * (v2 - v1).magnitude * 0.1f;
 					v.y = v1.y + vnorm.y * (v2 - v1).magnitude * 0.1f;
 				} else {
 					Vector3 delta = new Vector3 (vnorm.x, vnorm.y, 0);
-					v = obj0.transform.position + delta * (obj0.collider2D.bounds.max.x - obj0.transform.position.x);
+					v = prevObj.transform.position + delta * (prevObj.collider2D.bounds.max.x - prevObj.transform.position.x);
 				}
 
 				obj.transform.position = v;
 				obj.transform.eulerAngles = new Vector3(0, 0, ang);
 				obj.transform.parent = m_obstContainer.transform;
 				obj.transform.localScale = ob.scale;
-				obj0 = obj;
+				prevObj = obj;
 			}
 
 		}

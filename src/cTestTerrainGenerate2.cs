@@ -411,10 +411,10 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 				hitStart = Physics2D.Raycast(new Vector2(startObst,1000f), new Vector2(0,-1), 10000f); //Начало
 				hitEnd = Physics2D.Raycast(new Vector2(endObst,1000f), new Vector2(0,-1), 10000f); //Конец
 
-				float angTital = (hitEnd.point.x - hitStart.point.x) / (hitEnd.point - hitStart.point).magnitude;
-				angTital = Mathf.Acos(angTital) / Mathf.PI * 180;
+				float angTilt = (hitEnd.point.x - hitStart.point.x) / (hitEnd.point - hitStart.point).magnitude;
+				angTilt = Mathf.Acos(angTilt) / Mathf.PI * 180;
 				if(hitEnd.point.y < hitStart.point.y)
-					angTital = -angTital;
+					angTilt = -angTilt;
 				/**Workaround**/
 
 
@@ -422,8 +422,8 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 
 				/** Slope-Angle check! **/
 				bool needRetry = false;
-				if(Mathf.Abs(angTital) > 25f ||
-				  (Mathf.Abs(angTital) > 15f && hitEnd.point.y > hitStart.point.y)){
+				if(Mathf.Abs(angTilt) > 25f ||
+				  (Mathf.Abs(angTilt) > 15f && hitEnd.point.y > hitStart.point.y)){
 
 					obst.SetActive(false);
 					needRetry = true;
@@ -433,7 +433,7 @@ public class cTestTerrainGenerate2 : MonoBehaviour {
 				obst.transform.parent = m_obstaclesContainer.transform;
 				Vector3 end = hitStart.point;
 				obst.transform.position = end;
-				obst.transform.eulerAngles = new Vector3(0, 0, angTital);
+				obst.transform.eulerAngles = new Vector3(0, 0, angTilt);
 
 				curLength += obstWidth;
 
