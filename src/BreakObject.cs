@@ -25,9 +25,10 @@ public class BreakObject : MonoBehaviour
 		{
 			foreach (Transform child in transform)
 			{
-				if (child.GetComponent(typeof(SpriteRenderer)))
+				SpriteRenderer childRenderer = (SpriteRenderer)child.GetComponent(typeof(SpriteRenderer));
+				if (childRenderer)
 				{
-					DRenderer = (SpriteRenderer)child.GetComponent(typeof(SpriteRenderer));
+					DRenderer = childRenderer;
 				}
 			}
 		}
